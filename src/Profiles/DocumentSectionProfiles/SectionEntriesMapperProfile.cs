@@ -1,0 +1,91 @@
+using AutoMapper;
+using CDA.Viewer.Models.CDAModels;
+using CDA.Viewer.Models.CDAModels.BaseDataTypes;
+using CDA.Viewer.Models.CDAModels.SectionModels.EntriesModels;
+using CDA.Viewer.Models.Types;
+using CDA.Viewer.Models.Types.Frequency;
+using System;
+using System.Linq;
+using System.Xml;
+
+namespace CDA.Viewer.Profiles.DocumentSectionProfiles
+{
+    public class SectionEntriesMapperProfile : Profile {
+		public SectionEntriesMapperProfile() {
+
+            // Entries go through a custom converter, which picks the concrete entry type instead
+            // of member-by-member mapping.
+            CreateMap<XmlElement, SectionEntryBaseModel>().ConvertUsing(new SectionEntryConverter());
+
+
+            CreateMap<XmlElement, ConcernEntryModel>().ConvertUsing(new ConcernEntryConverter());
+
+            CreateMap<XmlElement, ObservationEntryModel>().ConvertUsing(new ObservationEntryConverter());
+
+            CreateMap<XmlElement, VitalSignsEntryModel>()
+                .ForMember(dest => dest.EffectiveTime, opt =>
+                opt.MapFrom(src => src.ChildNodes.OfType<XmlElement>().First(x => x.LocalName == "effectiveTime")))
+                .ForMember(dest => dest.RelatedEntries, opt => opt.MapFrom(
+                    src => src.ChildNodes.OfType<XmlElement>().Where(x => x.LocalName == "component").Select(x => x.FirstChild)));
+
+            CreateSubstanceMapping();
+                    
+            CreateConcernMapping();
+        }
+
+        private void CreateConcernMapping() {
+            // Members not configured here are matched by AutoMapper's own conventions.
+            CreateMap<XmlElement, AllergyConcernEntryModel>();
+            CreateMap<XmlElement, ProblemConcernEntryModel>();
+
+        }
+
+        private void CreateSubstanceMapping() {
+            // NullFlavor is ignored, so a nullFlavor on the substance administration element is
+            // never copied.
+            CreateMap<XmlElement, SubstanceAdministrationModel>()
+                .ForMember(dest => dest.NullFlavor, opt => opt.Ignore())
+                .ForMember(dest => dest.DoseQuantity, opt => opt.MapFrom(
+                    src => src.ChildNodes.OfType<XmlElement>().FirstOrDefault(x => x.LocalName == "doseQuantity")))
+                .ForMember(dest => dest.EffectiveTime, opt => opt.MapFrom(
+                    src => src.ChildNodes.OfType<XmlElement>().FirstOrDefault(x => x.LocalName == "effectiveTime" && x.HasAttribute("value"))))
+                .ForMember(dest => dest.EntryId, opt => opt.MapFrom(
+                    src => src.ChildNodes.OfType<XmlElement>().First(x => x.LocalName == "id").GetAttribute("root")))
+                .ForMember(dest => dest.PrescribedConsumable, opt => opt.MapFrom(
+                    src => src.ChildNodes.OfType<XmlElement>().First(x => x.LocalName == "consumable").FirstChild))
+                .ForMember(dest => dest.StatusCode, opt => opt.MapFrom(src => ParseStatusCode(src)))
+                .ForMember(dest => dest.ApplicationOfSubstance, opt => opt.MapFrom(
+                    src => src.ChildNodes.OfType<XmlElement>().FirstOrDefault(x => x.LocalName == "routeCode")
+                        .GetAttribute("displayName")));
+
+            CreateMap<XmlElement, MedicationEntryModel>()
+                .IncludeBase<XmlElement, SubstanceAdministrationModel>()
+                .ForMember(dest => dest.EffectiveTime, opt => opt.MapFrom(
+                    src => src.ChildNodes.OfType<XmlElement>().FirstOrDefault(
+                        x => x.LocalName == "effectiveTime" && x.GetAttribute("xsi:type") == "IVL_TS")))
+                .ForMember(dest => dest.DosingFrequency, opt => opt.MapFrom(
+                    src => src.ChildNodes.OfType<XmlElement>().FirstOrDefault(
+                        x => x.LocalName == "effectiveTime" &&
+                        (x.GetAttribute("xsi:type") == "TS" ||
+                         x.GetAttribute("xsi:type") == "PIVL_TS" ||
+                         x.GetAttribute("xsi:type") == "EIVL_TS" ||
+                         x.GetAttribute("xsi:type") == "SXPR_TS"))));
+
+
+
+        }
+
+        private StatusCodeEnum? ParseStatusCode(XmlElement src) {
+
+            // First throws when statusCode is missing, so the null-conditional after it never
+            // applies; an unknown code only gives null.
+            Boolean success = Enum.TryParse(src.ChildNodes.OfType<XmlElement>()
+                .First(x => x.LocalName == "statusCode")?.GetAttribute("code"),
+                ignoreCase: true,
+                out StatusCodeEnum statusCode);
+
+            return success ? statusCode : default(StatusCodeEnum?);
+        }
+
+    }
+}
