@@ -9,7 +9,6 @@ using CDA.Viewer.Models.CDAModels.BaseDataTypes;
 using CDA.Viewer.Models.CDAModels.Identities;
 using CDA.Viewer.Models.Types;
 using CDA.Viewer.Models.Types.Frequency;
-using CDA.Viewer.Profiles.Converters;
 using static System.Int32;
 using static CDA.Viewer.Models.Types.EventCodeEnum;
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 using AutoMapper;
+using CDA.Viewer.Models.CDAModels;
 using CDA.Viewer.Models.CDAModels.BaseDataTypes;
 using CDA.Viewer.Models.CDAModels.ContactModels;
 using CDA.Viewer.Models.CDAModels.Identities;
@@ -127,7 +128,7 @@ namespace CDA.Viewer.Profiles
                         src.ChildNodes.Cast<XmlElement>().Where(x => x.LocalName == "addr").ToArray(), 
                         src.ChildNodes.Cast<XmlElement>().Where(x => x.LocalName == "telecom").ToArray())))
                 .ForMember(dest => dest.FullName,
-                    opt => opt.MapFrom(src => AssignedAuthorDisplayName(src)));
+                    opt => opt.MapFrom(src => AssignedAuthorDisplayName(src, null)));
 
             // code is optional here, unlike most lookups in this profile. The name comes from
             // associatedPerson or scopingOrganization, whichever comes first.
@@ -201,6 +202,12 @@ namespace CDA.Viewer.Profiles
 
         private void CreateOrganizationMapping()
         {
+            CreateMap<XmlElement, InstanceIdModel>()
+                .IncludeBase<XmlElement, NullFlavorFieldModel>()
+                .ForMember(dest => dest.Extension, opt => opt.MapFrom(src => src.GetAttribute("extension")))
+                .ForMember(dest => dest.AssigningAuthority, opt => opt.MapFrom(src => src.GetAttribute("assigningAuthorityName")))
+                .ForMember(dest => dest.IsDisplayable, opt => opt.MapFrom(src => src.GetAttribute("displayable") == "true"));
+
             CreateMap<XmlElement, OrganizationModel>()
                 .IncludeBase<XmlElement, NullFlavorFieldModel>()
                 .ForMember(dest => dest.ContactsList, 

@@ -1,7 +1,6 @@
 using AutoMapper;
 using CDA.Viewer.Models.CDAModels.BaseDataTypes;
 using CDA.Viewer.Models.CDAModels.SectionModels.EntriesModels;
-using CDA.Viewer.Models.CDAModels.SectionModels.EntriesModels.ResultOrganizerModels;
 using CDA.Viewer.Models.Types;
 using System.Collections.Generic;
 using System;
@@ -9,7 +8,6 @@ using Microsoft.Extensions.Localization;
 using System.Xml;
 using System.Linq;
 using CDA.Viewer.Models.CDAModels.SectionModels;
-using CDA.Viewer.Models.CDAModels.SectionModels.SectionTypes;
 using CDA.Viewer.Models.Types.Frequency;
 
 namespace CDA.Viewer.Profiles.DocumentSectionProfiles
