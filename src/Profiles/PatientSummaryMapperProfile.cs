@@ -91,7 +91,7 @@ namespace CDA.Viewer.Profiles
         private void ConfigureCountryCode(
             IMemberConfigurationExpression<XmlNode, PatientSummaryModel, string> opt)
         {
-            opt.Condition(CheckPatientSummaryTemplateId);
+            opt.PreCondition(CheckPatientSummaryTemplateId);
             // A document without realmCode throws on GetAttribute, since the lookup returns null.
             opt.MapFrom(src => (src.ChildNodes.Cast<XmlNode>()
                     .FirstOrDefault(x => x.LocalName == "realmCode") as XmlElement)
@@ -101,14 +101,14 @@ namespace CDA.Viewer.Profiles
         private void ConfigureTitle(
             IMemberConfigurationExpression<XmlNode, PatientSummaryModel, ValueModel<string>> opt)
         {
-            opt.Condition(CheckPatientSummaryTemplateId);
+            opt.PreCondition(CheckPatientSummaryTemplateId);
             opt.MapFrom(src => src.ChildNodes.Cast<XmlNode>().FirstOrDefault(x => x.LocalName == "title"));
         }
 
         private void ConfigureAuthors(
             IMemberConfigurationExpression<XmlNode, PatientSummaryModel, IList<AuthorModel>> opt)
         {
-            opt.Condition(CheckPatientSummaryTemplateId);
+            opt.PreCondition(CheckPatientSummaryTemplateId);
             //Map from the xml node into the Author ClassObject.
             opt.MapFrom(src => GetAuthorElement(src.ChildNodes.Cast<XmlNode>()
                 .Where(x => x.LocalName == "author")));
@@ -117,7 +117,7 @@ namespace CDA.Viewer.Profiles
         private void ConfigureLegalAuthenticator(
             IMemberConfigurationExpression<XmlNode, PatientSummaryModel, LegalAuthenticatorModel> opt)
         {
-            opt.Condition(CheckPatientSummaryTemplateId);
+            opt.PreCondition(CheckPatientSummaryTemplateId);
             // First throws when the document has no legalAuthenticator, unlike the FirstOrDefault
             // lookups for title and effective time.
             opt.MapFrom(src => src.ChildNodes.Cast<XmlNode>()
@@ -127,7 +127,7 @@ namespace CDA.Viewer.Profiles
         private void ConfigureOrganization(
             IMemberConfigurationExpression<XmlNode, PatientSummaryModel, OrganizationModel> opt)
         {
-            opt.Condition(CheckPatientSummaryTemplateId);
+            opt.PreCondition(CheckPatientSummaryTemplateId);
             // Walks custodian, then its first child, then that child's first child, so whitespace
             // or comments between these elements shift the target node.
             opt.MapFrom(src => src.ChildNodes.Cast<XmlNode>()
@@ -138,14 +138,14 @@ namespace CDA.Viewer.Profiles
         private void ConfigureEffectiveTime(
             IMemberConfigurationExpression<XmlNode, PatientSummaryModel, ValueModel<System.DateTime?>> opt)
         {
-            opt.Condition(CheckPatientSummaryTemplateId);
+            opt.PreCondition(CheckPatientSummaryTemplateId);
             opt.MapFrom(src => src.ChildNodes.Cast<XmlNode>().FirstOrDefault(x => x.LocalName == "effectiveTime") as XmlElement);
         }
 
         private void ConfigureContactPersons(
             IMemberConfigurationExpression<XmlNode, PatientSummaryModel, IList<ContactPersonModel>> opt)
         {
-            opt.Condition(CheckPatientSummaryTemplateId);
+            opt.PreCondition(CheckPatientSummaryTemplateId);
 
             // A second condition on the same member; the contact list is mapped only if every
             // participant carries this template id. A participant without any templateId throws
@@ -164,7 +164,7 @@ namespace CDA.Viewer.Profiles
         private void ConfigureAssociatedPatient(
             IMemberConfigurationExpression<XmlNode, PatientSummaryModel, PatientModel> opt)
         {
-            opt.Condition(CheckPatientSummaryTemplateId);
+            opt.PreCondition(CheckPatientSummaryTemplateId);
             // Requires a recordTarget holding a patientRole element; either missing throws.
             opt.MapFrom(src => src.ChildNodes.Cast<XmlNode>()
                 .First(x => x.LocalName == "recordTarget")
@@ -175,7 +175,7 @@ namespace CDA.Viewer.Profiles
         private void ConfigureDocumentBody(
             IMemberConfigurationExpression<XmlNode, PatientSummaryModel, ClinicalDocumentBodyModel> opt)
         {
-            opt.Condition(CheckPatientSummaryTemplateId);
+            opt.PreCondition(CheckPatientSummaryTemplateId);
             // Only the first component element is taken as the body, while the section list of the
             // body map takes every component under that node.
             opt.MapFrom(src => src.OfType<XmlElement>()
