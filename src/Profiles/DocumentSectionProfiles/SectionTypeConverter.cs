@@ -45,13 +45,13 @@ namespace CDA.Viewer.Profiles.DocumentSectionProfiles
                 var sectionElements = source.OfType<XmlElement>().ToList();
 
                 Type? sectionType = SectionTypeDictionary[docType];
-                // Every registered section type must have a constructor taking title, code display
-                // name and rendered narrative, in that order; First throws if title, code or text
+                // Every registered section type must have a constructor taking code display name,
+                // title and rendered narrative, in that order; First throws if title, code or text
                 // is missing.
                 DocumentSectionBaseModel sectionModel = (DocumentSectionBaseModel)Activator.CreateInstance(
                     sectionType,
-                    sectionElements.First(x => x.LocalName == "title").InnerText,
                     sectionElements.First(x => x.LocalName == "code").GetAttribute("displayName"),
+                    sectionElements.First(x => x.LocalName == "title").InnerText,
                     _partialStringRenderer is null ? String.Empty : _partialStringRenderer.RenderPartialToStringAsync<StrucDocText>("CdaStructuresViews/_StructuredText", sectionElements.First(x => x.LocalName == "text")).GetAwaiter().GetResult());
 
                 // Mapping by the runtime type of the created model fills the members its own map
