@@ -38,6 +38,9 @@ namespace CDA.Viewer.Profiles
                 .ConvertUsing(src => src.HasAttribute("value")
                     ? DateTimeConverter.ConvertDateStringToDateObj(src.GetAttribute("value"))
                     : DateTimeConverter.ConvertDateStringToDateObj(src.InnerText));
+            // A date that may not be missing, such as a phase's start, is read the same way.
+            CreateMap<XmlElement, DateTime>()
+                .ConvertUsing((src, dest, context) => context.Mapper.Map<DateTime?>(src).GetValueOrDefault());
 
             // Prefers the value attribute and falls back to the inner text, so an element with
             // neither maps to an empty string.

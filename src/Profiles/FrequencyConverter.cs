@@ -23,7 +23,7 @@ namespace CDA.Viewer.Profiles
                 // Any other or absent type, including an empty attribute, falls back to a
                 // point-in-time frequency.
                 default:
-                    return Mapper.Map<PointInTimeFrequency>(source);
+                    return Mapper.Map(source, new PointInTimeFrequency());
             }
         }
     }

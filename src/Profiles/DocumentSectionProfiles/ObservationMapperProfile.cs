@@ -94,7 +94,11 @@ namespace CDA.Viewer.Profiles.DocumentSectionProfiles
 
         public ObservationMapperProfile()
         {
-            CreateMap<XmlElement, PregnancyObservationEntryModel>();
+            // The expected date is the observation's value, a point in time.
+            CreateMap<XmlElement, PregnancyObservationEntryModel>()
+                .ForMember(dest => dest.ExpectedBirthDateEstimation,
+                          opt => opt.MapFrom(src => DateTimeConverter.ConvertDateStringToDateObj(src.ChildNodes.OfType<XmlElement>()
+                                                                     .First(x => x.LocalName == "value").GetAttribute("value"))));
 
             // All value children are mapped, so several blood group values give several list
             // entries in document order.

@@ -28,6 +28,19 @@ namespace CDA.Viewer.Profiles.DocumentSectionProfiles
                 .ForMember(dest => dest.RelatedEntries, opt => opt.MapFrom(
                     src => src.ChildNodes.OfType<XmlElement>().Where(x => x.LocalName == "component").Select(x => x.FirstChild)));
 
+            CreateMap<XmlElement, ProcedureEntryModel>()
+                .ForMember(dest => dest.ProcedureName, opt => opt.MapFrom(src => CodedName(Child(src, "code"))))
+                .ForMember(dest => dest.Approach, opt => opt.MapFrom(src => CodedName(Child(src, "approachSiteCode"))))
+                .ForMember(dest => dest.EffectiveTime, opt => opt.MapFrom(src => Child(src, "effectiveTime")))
+                .ForMember(dest => dest.Status, opt => opt.MapFrom(src => ParseStatusCode(src)));
+
+            // Each participant supplies one device, named by its playing device's code.
+            CreateMap<XmlElement, SupplyEntryModel>()
+                .ForMember(dest => dest.EffectiveTime, opt => opt.MapFrom(src => Child(src, "effectiveTime")))
+                .ForMember(dest => dest.Devices, opt => opt.MapFrom(src => src.ChildNodes.OfType<XmlElement>()
+                    .Where(x => x.LocalName == "participant")
+                    .Select(x => CodedName(Child(Child(Child(x, "participantRole"), "playingDevice"), "code")))));
+
             CreateSubstanceMapping();
                     
             CreateConcernMapping();
@@ -71,9 +84,41 @@ namespace CDA.Viewer.Profiles.DocumentSectionProfiles
                          x.GetAttribute("xsi:type") == "EIVL_TS" ||
                          x.GetAttribute("xsi:type") == "SXPR_TS"))));
 
+            // The product is read from its manufactured material and the maker's organisation;
+            // the material's parts may come in the pharmacy namespace, so only local names count.
+            CreateMap<XmlElement, ProductModel>()
+                .IncludeBase<XmlElement, NullFlavorFieldModel>()
+                .ForMember(dest => dest.DisplayName, opt => opt.MapFrom(
+                    src => Child(Child(src, "manufacturedMaterial"), "name").InnerText))
+                .ForMember(dest => dest.Description, opt => opt.MapFrom(
+                    src => Child(Child(src, "manufacturedMaterial"), "desc").InnerText))
+                .ForMember(dest => dest.Ingredients, opt => opt.MapFrom(
+                    src => Child(src, "manufacturedMaterial").ChildNodes.OfType<XmlElement>().Where(x => x.LocalName == "ingredient")))
+                .ForMember(dest => dest.ManufacturingCompany, opt => opt.MapFrom(
+                    src => Child(Child(src, "manufacturerOrganization"), "name")));
 
-
+            // An ingredient holds its quantity (numerator per denominator) and the substance
+            // itself, an ingredient element again.
+            CreateMap<XmlElement, IngredientModel>()
+                .ForMember(dest => dest.DisplayName, opt => opt.MapFrom(
+                    src => Child(Child(src, "ingredient"), "name").InnerText))
+                .ForMember(dest => dest.PerUnitQuantity, opt => opt.MapFrom(
+                    src => Child(Child(src, "quantity"), "numerator")))
+                .ForMember(dest => dest.PackageSize, opt => opt.MapFrom(
+                    src => Child(Child(src, "quantity"), "denominator")));
         }
+
+        /// <summary>
+        /// A coded element's name is its displayName; a null flavor on the code takes its place.
+        /// </summary>
+        private static ValueModel<string> CodedName(XmlElement code) => code == null ? null : new ValueModel<string>
+        {
+            NullFlavor = CDAValueTypesMapperProfile.ParseNullFlavor(code),
+            Value = code.GetAttribute("displayName")
+        };
+
+        private static XmlElement Child(XmlElement src, string localName)
+            => src?.ChildNodes.OfType<XmlElement>().FirstOrDefault(x => x.LocalName == localName);
 
         private StatusCodeEnum? ParseStatusCode(XmlElement src) {
 
