@@ -175,6 +175,12 @@ namespace CDA.Viewer.Profiles
                 .ForMember(dest => dest.Offset,
                     opt => opt.MapFrom(src => src.OfType<XmlElement>().FirstOrDefault(x =>
                         x.LocalName == "offset").FirstChild));
+
+            // Each comp child is one dosing time.
+            CreateMap<XmlElement, VariousTimesFrequency>()
+                .IncludeBase<XmlElement, NullFlavorFieldModel>()
+                .ForMember(dest => dest.DosingTimes,
+                    opt => opt.MapFrom(src => src.OfType<XmlElement>().Where(x => x.LocalName == "comp")));
         }
 
         /// <summary>

@@ -20,6 +20,8 @@ namespace CDA.Viewer.Profiles
                     return Mapper.Map<PeriodicFrequency>(source);
                 case "EIVL_TS":
                     return Mapper.Map<EventBasedFrequency>(source);
+                case "SXPR_TS":
+                    return Mapper.Map<VariousTimesFrequency>(source);
                 // Any other or absent type, including an empty attribute, falls back to a
                 // point-in-time frequency.
                 default:

@@ -72,12 +72,14 @@ namespace CDA.Viewer.Tests
         [InlineData("<effectiveTime xsi:type=\"EIVL_TS\"><event code=\"acm\"/><offset><width value=\"30\" unit=\"min\"/></offset></effectiveTime>", "frequency: 30/min before breakfast")]
         [InlineData("<effectiveTime xsi:type=\"EIVL_TS\"><event code=\"WAKE\"/><offset><width value=\"30\" unit=\"min\"/></offset></effectiveTime>", "frequency: 30/min WAKE")]
         [InlineData("<effectiveTime xsi:type=\"EIVL_TS\"><event code=\"XYZ\"/><offset><width value=\"30\" unit=\"min\"/></offset></effectiveTime>", "frequency: 30/min XYZ")]
+        [InlineData("<effectiveTime xsi:type=\"SXPR_TS\"><comp xsi:type=\"TS\" value=\"20240101080000\"/><comp xsi:type=\"TS\" operator=\"I\" value=\"20240101200000\"/></effectiveTime>", "frequency: 01/01/2024 08:00:00; 01/01/2024 20:00:00")]
         [InlineData("<effectiveTime xsi:type=\"PIVL_TS\"><period value=\"8\" unit=\"h\"><low value=\"1\" unit=\"h\"/></period></effectiveTime>", "frequency: 8/h(1/h)")]
         public async Task EachFrequencyKindShows(string frequency, string expected)
         {
             var (_, page) = await ViewerApp.UploadAsync(_app, ViewerApp.Sample.Replace(PeriodicFrequency, frequency));
 
-            Assert.Contains(expected.Replace("01/01/2024 08:00:00", new DateTime(2024, 1, 1, 8, 0, 0).ToString()), page);
+            Assert.Contains(expected.Replace("01/01/2024 08:00:00", new DateTime(2024, 1, 1, 8, 0, 0).ToString())
+                .Replace("01/01/2024 20:00:00", new DateTime(2024, 1, 1, 20, 0, 0).ToString()), page);
         }
 
         [Fact]
