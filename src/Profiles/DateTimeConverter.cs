@@ -10,7 +10,7 @@ namespace CDA.Viewer.Profiles
             if (string.IsNullOrEmpty(dateString)) return null;
             var initialCount = dateString.Length;
 
-            // Turns compact "yyyyMMdd[HHmmss]" into a parseable form, e.g. "20200115093000"
+            // Turns compact "yyyyMMdd[HHmm[ss]]" into a parseable form, e.g. "20200115093000"
             // becomes "2020-01-15 09:30:00". Inputs shorter than the inserted positions throw.
             dateString = dateString.Insert(4, "-");
             dateString = dateString.Insert(7, "-");
@@ -18,7 +18,9 @@ namespace CDA.Viewer.Profiles
             {
                 dateString = dateString.Insert(10, " ");
                 dateString = dateString.Insert(13, ":");
-                dateString = dateString.Insert(16, ":");
+                // Seconds may be left out, with or without a time zone after the minutes.
+                if (dateString.Length > 16 && char.IsDigit(dateString[16]))
+                    dateString = dateString.Insert(16, ":");
                 // Inserts a colon only when characters remain past the seconds.
                 if (dateString.Length > 22)
                     dateString = dateString.Insert(22, ":");

@@ -82,9 +82,8 @@ namespace CDA.Viewer.Profiles
                 var personName = assigned.ChildNodes.Cast<XmlNode>()
                     .First(x => x.LocalName == "name");
 
-                // This list includes text nodes, so a name with plain text content also goes into
-                // the structured branch.
-                var nameNodes = personName.ChildNodes.Cast<XmlNode>().ToList();
+                // Only element children count, so a name with plain text content is read whole below.
+                var nameNodes = personName.ChildNodes.OfType<XmlElement>().ToList();
                 
                 if (nameNodes.Any())
                 {
@@ -102,7 +101,7 @@ namespace CDA.Viewer.Profiles
                     return string.Join(" ", nameParts.Where(x => x != null));
                 }
                 
-                // Reached only when the name element has no child nodes at all.
+                // Reached when the name element has no child elements.
                 return personName.InnerText;
             }
             
@@ -219,7 +218,8 @@ namespace CDA.Viewer.Profiles
                 .ForMember(dest => dest.DisplayName,
                     opt => opt.MapFrom(src => src.ChildNodes.Cast<XmlElement>().First(x => x.LocalName == "name")))
                 .ForMember(dest => dest.CountryCodeList,
-                    opt => opt.MapFrom(src => src.GetAttribute("classCode")));
+                    opt => opt.MapFrom(src => string.Join(", ", src.ChildNodes.Cast<XmlElement>().Where(x => x.LocalName == "addr")
+                        .SelectMany(x => x.ChildNodes.Cast<XmlNode>().Where(y => y.LocalName == "country")).Select(x => x.InnerText))));
         }
         
         /// <summary>

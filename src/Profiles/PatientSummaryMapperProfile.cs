@@ -118,10 +118,9 @@ namespace CDA.Viewer.Profiles
             IMemberConfigurationExpression<XmlNode, PatientSummaryModel, LegalAuthenticatorModel> opt)
         {
             opt.PreCondition(CheckPatientSummaryTemplateId);
-            // First throws when the document has no legalAuthenticator, unlike the FirstOrDefault
-            // lookups for title and effective time.
+            // A document without legalAuthenticator leaves it unset.
             opt.MapFrom(src => src.ChildNodes.Cast<XmlNode>()
-                .First(x => x.LocalName == "legalAuthenticator"));
+                .FirstOrDefault(x => x.LocalName == "legalAuthenticator"));
         }
 
         private void ConfigureOrganization(
@@ -148,11 +147,11 @@ namespace CDA.Viewer.Profiles
             opt.PreCondition(CheckPatientSummaryTemplateId);
 
             // A second condition on the same member; the contact list is mapped only if every
-            // participant carries this template id. A participant without any templateId throws
-            // here, and no participants at all passes.
+            // participant carries this template id. A participant without any templateId fails
+            // it, and no participants at all passes.
             opt.Condition(src => src.ChildNodes.Cast<XmlNode>()
                 .Where(x => x.LocalName == "participant")
-                .All(x => x.Cast<XmlElement>().First(c => c.LocalName == "templateId").GetAttribute("root") == "1.3.6.1.4.1.19376.1.5.3.1.2.4"));
+                .All(x => x.Cast<XmlElement>().FirstOrDefault(c => c.LocalName == "templateId")?.GetAttribute("root") == "1.3.6.1.4.1.19376.1.5.3.1.2.4"));
 
 
             // Each participant must contain an associatedEntity element, or First throws.

@@ -45,6 +45,32 @@ namespace CDA.Viewer.Tests
             Assert.Contains("<p>Vitalis 3, PS Export, identifiers:", page);
         }
 
+        [Theory]
+        [InlineData("<associatedPerson><name><given>Julie</given><family>Roux</family></name></associatedPerson>",
+            "<scopingOrganization><name>Maison Roux</name></scopingOrganization>", "Maison Roux (sister), contacts:")]
+        [InlineData("<effectiveTime value=\"20240315103000\"/>", "<effectiveTime value=\"202403151030\"/>", "Date: 03/15/2024 10:30:00,")]
+        [InlineData("<templateId root=\"1.3.6.1.4.1.19376.1.5.3.1.2.4\"/>", "", "<dd>FR-123456, UNK</dd>")]
+        public async Task HeaderPartInAnotherValidFormShows(string part, string replacement, string expected)
+        {
+            var (status, page) = await ViewerApp.UploadAsync(_app, ViewerApp.Sample.Replace(part, replacement));
+
+            Assert.Equal(200, status);
+            Assert.Contains(expected.Replace("03/15/2024 10:30:00", new DateTime(2024, 3, 15, 10, 30, 0).ToString()), page);
+        }
+
+        [Fact]
+        public async Task PatientSummaryWithoutLegalAuthenticatorShowsTheRest()
+        {
+            var document = ViewerApp.Sample;
+            document = document.Remove(document.IndexOf("<legalAuthenticator>"), document.IndexOf("<participant") - document.IndexOf("<legalAuthenticator>"));
+
+            var (status, page) = await ViewerApp.UploadAsync(_app, document);
+
+            Assert.Equal(200, status);
+            Assert.DoesNotContain("Signed", page);
+            Assert.Contains("Julie Roux (sister)", page);
+        }
+
         [Fact]
         public async Task DocumentThatIsNotAPatientSummaryShowsAnEmptySummary()
         {
