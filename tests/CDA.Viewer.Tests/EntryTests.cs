@@ -104,12 +104,25 @@ namespace CDA.Viewer.Tests
         {
             var document = ViewerApp.Sample
                 .Replace("<code code=\"80146002\" codeSystem=\"2.16.840.1.113883.6.96\" displayName=\"Appendectomy\"/>", "<code nullFlavor=\"UNK\"/>")
-                .Replace("<value xsi:type=\"CD\" code=\"278149003\" codeSystem=\"2.16.840.1.113883.6.96\"/>", "<value xsi:type=\"CD\" nullFlavor=\"MSK\"/>");
+                .Replace("<value xsi:type=\"CD\" code=\"278149003\" codeSystem=\"2.16.840.1.113883.6.96\"/>", "<value xsi:type=\"CD\" nullFlavor=\"MSK\"/>")
+                .Replace("<code code=\"764146007\" codeSystem=\"2.16.840.1.113883.6.96\" displayName=\"Penicillin\"/>", "<code nullFlavor=\"NI\"/>");
 
             var (_, page) = await ViewerApp.UploadAsync(_app, document);
 
             Assert.Contains("<p>UNK, approach Lower abdomen,", page);
+            Assert.Contains("Drug allergy: NI(Severe)", page);
             Assert.Contains("<p>ABO and Rh group: MSK,", page);
+        }
+
+        [Fact]
+        public async Task ObservationCodeWithoutNameOutsideTheTableShowsTheCode()
+        {
+            var document = ViewerApp.Sample.Replace("<code code=\"229819007\" codeSystem=\"2.16.840.1.113883.6.96\"/>",
+                "<code code=\"1234\" codeSystem=\"2.16.840.1.113883.6.96\"/>");
+
+            var (_, page) = await ViewerApp.UploadAsync(_app, document);
+
+            Assert.Contains("<p>1234: Cigarettes 10 {cigarette}/d,", page);
         }
 
         [Fact]

@@ -114,9 +114,9 @@ namespace CDA.Viewer.Profiles.DocumentSectionProfiles
             var selector = _entryTypeDictionary[entryType];
 
             // For pregnancy and social history entries with no displayName, the name comes from
-            // the code table; a code not in that table throws KeyNotFoundException.
+            // the code table; a code not in that table is shown as it is.
             valueModel.Value = string.IsNullOrEmpty(src.GetAttribute("displayName")) ?
-                    selector[src.GetAttribute("code")] : src.GetAttribute("displayName");
+                    (selector.TryGetValue(src.GetAttribute("code"), out var name) ? name : src.GetAttribute("code")) : src.GetAttribute("displayName");
 
             return valueModel;
 

@@ -216,8 +216,10 @@ namespace CDA.Viewer.Profiles.DocumentSectionProfiles
             // entry yields null here and an empty severity below.
             XmlElement valueSeverityNode = severityObservation?.FirstChild.ChildNodes.OfType<XmlElement>().First(x => x.LocalName == "value");
             // A severity code not listed in the severity dictionary throws KeyNotFoundException,
-            // which stops mapping of the whole allergy.
-            string severity = valueSeverityNode != null ? _allergySeverityDictionary[valueSeverityNode?.GetAttribute("code") ?? string.Empty] : string.Empty;
+            // which stops mapping of the whole allergy. A value without a code gives its display name.
+            string severity = valueSeverityNode != null
+                                  ? valueSeverityNode.HasAttribute("code") ? _allergySeverityDictionary[valueSeverityNode.GetAttribute("code")] : valueSeverityNode.GetAttribute("displayName")
+                                  : string.Empty;
 
             // Participant and value children are gathered together so the substance can come from
             // either, with the participant taking precedence.
@@ -228,7 +230,7 @@ namespace CDA.Viewer.Profiles.DocumentSectionProfiles
             // Assumes the participant nests the code two levels down through first children, so a
             // whitespace or comment node in first position makes this throw.
             XmlElement codeInsideParticipant = participantSubstance?.FirstChild.FirstChild.ChildNodes.OfType<XmlElement>().First(y => y.LocalName == "code");
-            if (codeInsideParticipant != null && !codeInsideParticipant.HasAttribute("nullFlavor"))
+            if (codeInsideParticipant != null)
             {
                 substance.NullFlavor = Enum.TryParse(codeInsideParticipant.GetAttribute("nullFlavor"), true, out NullFlavorEnum value) ? value : default(NullFlavorEnum?);
                 substance.Value = codeInsideParticipant.HasAttribute("displayName") ? codeInsideParticipant.GetAttribute("displayName") : string.Empty;
@@ -261,7 +263,7 @@ namespace CDA.Viewer.Profiles.DocumentSectionProfiles
                                                                                            && y.GetAttribute("root") == "1.3.6.1.4.1.19376.1.5.3.1.4.1"));
                 XmlElement reactionSeverity = severityReactionObservation?.FirstChild.ChildNodes.OfType<XmlElement>().First(x => x.LocalName == "value");
                 string reactionSeverityValue = reactionSeverity != null 
-                                                   ? _allergySeverityDictionary[reactionSeverity?.GetAttribute("code") ?? reactionSeverity?.GetAttribute("displayName")]
+                                                   ? reactionSeverity.HasAttribute("code") ? _allergySeverityDictionary[reactionSeverity.GetAttribute("code")] : reactionSeverity.GetAttribute("displayName")
                                                    : string.Empty;
 
                 // A missing effectiveTime is passed to the mapper as null.
