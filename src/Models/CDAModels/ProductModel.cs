@@ -19,10 +19,10 @@ namespace CDA.Viewer.Models.CDAModels
         /// behind the break text.
         /// </summary>
         public override string ToString()
-        => DisplayName + (string.IsNullOrEmpty(ManufacturingCompany?.ToString()) ? string.Empty : $"<\\br>{ManufacturingCompany}") +
+        => DisplayName + (string.IsNullOrEmpty(ManufacturingCompany?.ToString()) ? string.Empty : $"<br>{ManufacturingCompany}") +
             (
             Ingredients != null && Ingredients.Any() 
-                ? "<\\br>Ingredients: " + string.Join<IngredientModel>(", ", Ingredients) 
+                ? "<br>Ingredients: " + string.Join<IngredientModel>(", ", Ingredients) 
                 : string.Empty);
     }
 }

@@ -122,10 +122,9 @@ namespace CDA.Viewer.Profiles.DocumentSectionProfiles
 
         private StatusCodeEnum? ParseStatusCode(XmlElement src) {
 
-            // First throws when statusCode is missing, so the null-conditional after it never
-            // applies; an unknown code only gives null.
+            // A missing statusCode or an unknown code gives null.
             Boolean success = Enum.TryParse(src.ChildNodes.OfType<XmlElement>()
-                .First(x => x.LocalName == "statusCode")?.GetAttribute("code"),
+                .FirstOrDefault(x => x.LocalName == "statusCode")?.GetAttribute("code"),
                 ignoreCase: true,
                 out StatusCodeEnum statusCode);
 
