@@ -25,12 +25,12 @@ namespace CDA.Viewer.Profiles.DocumentSectionProfiles
         public ConcernEntryModel Convert(XmlElement source, ConcernEntryModel destination, ResolutionContext context)
         {
             //trying to get any templateId equal to concern entry one
-            string conditianType = source.OfType<XmlElement>()?.FirstOrDefault(x => x.LocalName == "templateId" && _concernDictionary.ContainsKey(x.GetAttribute("root")))?.GetAttribute("root");
+            string templateId = source.OfType<XmlElement>()?.FirstOrDefault(x => x.LocalName == "templateId" && _concernDictionary.ContainsKey(x.GetAttribute("root")))?.GetAttribute("root");
             // No known templateId means the destination is returned as it came in, unchanged.
-            if (string.IsNullOrEmpty(conditianType) || !_concernDictionary.ContainsKey(conditianType))
+            if (string.IsNullOrEmpty(templateId) || !_concernDictionary.ContainsKey(templateId))
                 return destination;
             var rootList = source.OfType<XmlElement>().ToList();
-            var cunstructorType = _concernDictionary[conditianType];
+            var constructorType = _concernDictionary[templateId];
 
             // Parsing ignores case; a missing or unknown status code leaves Status null instead of
             // throwing.
@@ -39,10 +39,10 @@ namespace CDA.Viewer.Profiles.DocumentSectionProfiles
 
             // The subtype is built through its copy constructor, so Status, EffectiveTime, related
             // entries and narrative set above carry over before the subtype map runs.
-            var concernModel = (ConcernEntryModel)Activator.CreateInstance(cunstructorType, destination);
+            var concernModel = (ConcernEntryModel)Activator.CreateInstance(constructorType, destination);
             // Mapping against the runtime subtype lets its own map fill the fields the base map
             // does not know.
-            return (ConcernEntryModel)Mapper.Map(source, concernModel, source.GetType(), cunstructorType);
+            return (ConcernEntryModel)Mapper.Map(source, concernModel, source.GetType(), constructorType);
         }
     }
 }

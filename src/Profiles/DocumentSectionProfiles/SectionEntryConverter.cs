@@ -34,12 +34,12 @@ namespace CDA.Viewer.Profiles.DocumentSectionProfiles
         {
             // The first templateId whose root is a known key decides the type; other templateId
             // children are skipped.
-            string relType = source.OfType<XmlElement>()?.FirstOrDefault(x => x.LocalName == "templateId" && _entryTypeDictionary.ContainsKey(x.GetAttribute("root")))?.GetAttribute("root");
+            string templateId = source.OfType<XmlElement>()?.FirstOrDefault(x => x.LocalName == "templateId" && _entryTypeDictionary.ContainsKey(x.GetAttribute("root")))?.GetAttribute("root");
             // An element with no known templateId comes back as the destination passed in.
-            if (string.IsNullOrEmpty(relType) || !_entryTypeDictionary.ContainsKey(relType))
+            if (string.IsNullOrEmpty(templateId) || !_entryTypeDictionary.ContainsKey(templateId))
                 return destination;
             var rootList = source.OfType<XmlElement>().ToList();
-            var cunstructorType = _entryTypeDictionary[relType];
+            var constructorType = _entryTypeDictionary[templateId];
 
             // Each entryRelationship contributes its first child node, which is mapped recursively
             // as a nested entry.
@@ -51,7 +51,7 @@ namespace CDA.Viewer.Profiles.DocumentSectionProfiles
             var narrativeText = Mapper.Map<ReferencedText>(rootList.FirstOrDefault(x => x.LocalName == "text"));
             // Related entries and narrative go in through the constructor because the base model
             // takes them there.
-            var convertedObject = (SectionEntryBaseModel)Activator.CreateInstance(cunstructorType, entriesList, narrativeText);
+            var convertedObject = (SectionEntryBaseModel)Activator.CreateInstance(constructorType, entriesList, narrativeText);
             // The runtime type is passed so the map for the concrete subtype fills its own fields.
             var entryModel = Mapper.Map(source, convertedObject, typeof(XmlElement), convertedObject?.GetType());
 

@@ -38,13 +38,13 @@ namespace CDA.Viewer.Profiles.DocumentSectionProfiles
         {
             // Only a templateId whose root is registered counts, so a section may list unknown
             // template ids ahead of the known one.
-            string docType = source.OfType<XmlElement>().FirstOrDefault(x => x.LocalName == "templateId" && SectionTypeDictionary.ContainsKey(x.GetAttribute("root")))?.GetAttribute("root");
+            string templateId = source.OfType<XmlElement>().FirstOrDefault(x => x.LocalName == "templateId" && SectionTypeDictionary.ContainsKey(x.GetAttribute("root")))?.GetAttribute("root");
             // Unrecognised or missing template ids yield null rather than a section model.
-            if (!String.IsNullOrEmpty(docType) && SectionTypeDictionary.ContainsKey(docType))
+            if (!String.IsNullOrEmpty(templateId) && SectionTypeDictionary.ContainsKey(templateId))
             {
                 var sectionElements = source.OfType<XmlElement>().ToList();
 
-                Type sectionType = SectionTypeDictionary[docType];
+                Type sectionType = SectionTypeDictionary[templateId];
                 // Every registered section type must have a constructor taking code display name,
                 // title and rendered narrative, in that order; First throws if title, code or text
                 // is missing.
