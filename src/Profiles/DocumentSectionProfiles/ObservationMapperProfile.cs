@@ -273,7 +273,7 @@ namespace CDA.Viewer.Profiles.DocumentSectionProfiles
                 {
                     Severity = reactionSeverityValue,
                     ReactionText = reactionText,
-                    ObservedTIme = observedTime
+                    ObservedTime = observedTime
                 };
             }).ToList();
 

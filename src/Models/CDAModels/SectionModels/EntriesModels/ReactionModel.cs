@@ -10,6 +10,6 @@ namespace CDA.Viewer.Models.CDAModels.SectionModels.EntriesModels
         public string Severity { get; set; }
         public ReferencedText ReactionText { get; set; }
 
-        public TimeInterval ObservedTIme { get; set; }
+        public TimeInterval ObservedTime { get; set; }
     }
 }
